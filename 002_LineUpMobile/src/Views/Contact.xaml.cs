@@ -30,7 +30,7 @@ namespace LineUpMobile.Views
         /// Each link handler asks before leaving the app and opens the address only on Ok; Cancel
         /// does nothing.
         /// </summary>
-        private async Task FacebookImageTapped(object sender, EventArgs args)
+        private async void FacebookImageTapped(object sender, EventArgs args)
         {
             var leaveResponse = await Application.Current.MainPage.DisplayAlert(StringResource.LeavingApplication, StringResource.ThisActionWillLeaveAppication, StringResource.Ok, StringResource.Cancel);
             if (leaveResponse)
@@ -39,7 +39,7 @@ namespace LineUpMobile.Views
             }
         }
 
-        private async Task TwitterImageTapped(object sender, EventArgs args)
+        private async void TwitterImageTapped(object sender, EventArgs args)
         {
             var leaveResponse = await Application.Current.MainPage.DisplayAlert(StringResource.LeavingApplication, StringResource.ThisActionWillLeaveAppication, StringResource.Ok, StringResource.Cancel);
             if (leaveResponse)
@@ -48,7 +48,7 @@ namespace LineUpMobile.Views
             }
         }
 
-        private async Task InstagramImageTapped(object sender, EventArgs args)
+        private async void InstagramImageTapped(object sender, EventArgs args)
         {
             var leaveResponse = await Application.Current.MainPage.DisplayAlert(StringResource.LeavingApplication, StringResource.ThisActionWillLeaveAppication, StringResource.Ok, StringResource.Cancel);
             if (leaveResponse)
@@ -57,7 +57,7 @@ namespace LineUpMobile.Views
             }
         }
 
-        private async Task EMailImageTapped(object sender, EventArgs args)
+        private async void EMailImageTapped(object sender, EventArgs args)
         {
             var leaveResponse = await Application.Current.MainPage.DisplayAlert(StringResource.LeavingApplication, StringResource.ThisActionWillLeaveAppication, StringResource.Ok, StringResource.Cancel);
             if (leaveResponse)
@@ -66,7 +66,7 @@ namespace LineUpMobile.Views
             }
         }
 
-        private async Task PhoneImageTapped(object sender, EventArgs args)
+        private async void PhoneImageTapped(object sender, EventArgs args)
         {
             var leaveResponse = await Application.Current.MainPage.DisplayAlert(StringResource.LeavingApplication, StringResource.ThisActionWillLeaveAppication, StringResource.Ok, StringResource.Cancel);
             if (leaveResponse)
@@ -75,7 +75,7 @@ namespace LineUpMobile.Views
             }
         }
 
-        private async Task InternetImageTapped(object sender, EventArgs args)
+        private async void InternetImageTapped(object sender, EventArgs args)
         {
             var leaveResponse = await Application.Current.MainPage.DisplayAlert(StringResource.LeavingApplication, StringResource.ThisActionWillLeaveAppication, StringResource.Ok, StringResource.Cancel);
             if (leaveResponse)
@@ -85,8 +85,7 @@ namespace LineUpMobile.Views
         }
 
         /// <summary>
-        /// Runs on every appearance, so pins are added again each time the page is shown; the map
-        /// is never cleared here.
+        /// Runs on every appearance; the pins are cleared first, so each location has one pin.
         /// </summary>
         protected override async void OnAppearing()
         {
@@ -119,6 +118,7 @@ namespace LineUpMobile.Views
                     // the span has a two-mile radius around the first location.
                     LocationMap.MoveToRegion(MapSpan.FromCenterAndRadius(new Position((double)defaultLocation.Latitude, (double)defaultLocation.Longitude), Distance.FromMiles(2)));   //Zoom in on a specific location
 
+                    LocationMap.Pins.Clear();
                     foreach (Location item in locationList)
                     {
                         var pin = new Pin()
