@@ -38,8 +38,10 @@ app.MapPost("/api/account/register", (HttpRequest request) =>
     IFormCollection form = request.Form;
     string email = form["email"], password = form["password"];
     var modelState = new Dictionary<string, string[]>();
-    if (string.IsNullOrEmpty(email) || users.ContainsKey(email))
-        modelState[""] = new[] { $"Email '{email}' is already taken or empty." };
+    if (string.IsNullOrEmpty(email))
+        modelState["model.Email"] = new[] { "The Email field is required." };
+    else if (users.ContainsKey(email))
+        modelState[""] = new[] { $"Email '{email}' is already taken." };
     if (password.Length < 6)
         modelState["model.Password"] = new[] { "The Password must be at least 6 characters long." };
     if (password != form["confirmPassword"])
@@ -47,7 +49,8 @@ app.MapPost("/api/account/register", (HttpRequest request) =>
     if (modelState.Count > 0)
         return Invalid(modelState);
     var user = new User(Guid.NewGuid().ToString(), email, password, form["fullName"], form["phoneNumber"], DateTime.UtcNow);
-    return users.TryAdd(email, user) ? SignIn(user) : Invalid(new() { [""] = new[] { $"Email '{email}' is already taken." } });
+    users[email] = user;
+    return SignIn(user);
 });
 
 app.MapPost("/api/account/login", (HttpRequest request) =>

@@ -96,7 +96,7 @@ namespace StandIn
             {
                 AlertArguments alert = alerts[0];
                 if (name != alert.Accept && name != alert.Cancel)
-                    throw new InvalidOperationException("the alert asks: " + alert.Accept + " / " + alert.Cancel);
+                    throw new InvalidOperationException("the alert asks: " + string.Join(" / ", new[] { alert.Accept, alert.Cancel }.Where(choice => choice != null)));
                 alerts.RemoveAt(0);
                 alert.SetResult(name == alert.Accept);
                 return;
