@@ -101,13 +101,14 @@ namespace StandIn
                 alert.SetResult(name == alert.Accept);
                 return;
             }
-            List<Page> pages = OnScreen();
+            // An open popup covers the tabs and the toolbar.
+            List<Page> pages = NavigationExtensions.PopupStack.Count > 0 ? new List<Page>() : shown;
             TabbedPage tabs = pages.OfType<TabbedPage>().FirstOrDefault();
             Page tab = tabs?.Children.FirstOrDefault(child => child.Title == name);
             ToolbarItem item = pages.SelectMany(page => page.ToolbarItems).FirstOrDefault(toolbarItem => toolbarItem.Text == name);
             if (tab != null)
                 tabs.CurrentPage = tab;
-            else if (item != null && NavigationExtensions.PopupStack.Count == 0)
+            else if (item != null)
                 ((IMenuItemController)item).Activate();
             else
             {
@@ -177,8 +178,7 @@ namespace StandIn
             if (tabs != null)
                 screen.AppendLine("tabs: " + string.Join(" | ", tabs.Children.Select(child => child == tabs.CurrentPage ? "[" + child.Title + "]" : child.Title)));
             Page top = shown.Last();
-            Page titled = shown.Last(page => !(page is IPageContainer<Page>) || page == top);
-            screen.AppendLine(top is PopupPage ? "popup:" : "title: " + titled.Title);
+            screen.AppendLine(top is PopupPage ? "popup:" : "title: " + top.Title);
             List<ToolbarItem> items = NavigationExtensions.PopupStack.Count > 0 ? new List<ToolbarItem>() : shown.SelectMany(page => page.ToolbarItems).ToList();
             if (items.Count > 0)
                 screen.AppendLine("toolbar: " + string.Join(" ", items.Select(item => "[" + item.Text + "]")));
