@@ -101,11 +101,9 @@ namespace StandIn
                 alert.SetResult(name == alert.Accept);
                 return;
             }
-            // An open popup covers the tabs and the toolbar.
-            List<Page> pages = NavigationExtensions.PopupStack.Count > 0 ? new List<Page>() : shown;
-            TabbedPage tabs = pages.OfType<TabbedPage>().FirstOrDefault();
+            TabbedPage tabs = Uncovered().OfType<TabbedPage>().FirstOrDefault();
             Page tab = tabs?.Children.FirstOrDefault(child => child.Title == name);
-            ToolbarItem item = pages.SelectMany(page => page.ToolbarItems).FirstOrDefault(toolbarItem => toolbarItem.Text == name);
+            ToolbarItem item = Uncovered().SelectMany(page => page.ToolbarItems).FirstOrDefault(toolbarItem => toolbarItem.Text == name);
             if (tab != null)
                 tabs.CurrentPage = tab;
             else if (item != null)
@@ -118,6 +116,12 @@ namespace StandIn
                 else
                     Tapper(view).SendTapped(view);
             }
+        }
+
+        /// <summary>The pages whose tabs and toolbar can be tapped: none while a popup covers them.</summary>
+        IEnumerable<Page> Uncovered()
+        {
+            return NavigationExtensions.PopupStack.Count > 0 ? Enumerable.Empty<Page>() : shown;
         }
 
         async void Back()
@@ -179,7 +183,7 @@ namespace StandIn
                 screen.AppendLine("tabs: " + string.Join(" | ", tabs.Children.Select(child => child == tabs.CurrentPage ? "[" + child.Title + "]" : child.Title)));
             Page top = shown.Last();
             screen.AppendLine(top is PopupPage ? "popup:" : "title: " + top.Title);
-            List<ToolbarItem> items = NavigationExtensions.PopupStack.Count > 0 ? new List<ToolbarItem>() : shown.SelectMany(page => page.ToolbarItems).ToList();
+            List<ToolbarItem> items = Uncovered().SelectMany(page => page.ToolbarItems).ToList();
             if (items.Count > 0)
                 screen.AppendLine("toolbar: " + string.Join(" ", items.Select(item => "[" + item.Text + "]")));
             foreach (Element element in Visible(top))

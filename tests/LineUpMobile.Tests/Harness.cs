@@ -62,7 +62,10 @@ public class ServerCollection : ICollectionFixture<ApiServer> { }
 
 public static class Phone
 {
-    /// <summary>Runs the app once on the phone with these inputs and returns what it printed.</summary>
+    /// <summary>
+    /// Runs the app once on the phone with these inputs and returns what it printed; inputs that
+    /// begin with "offline" start the phone without a network.
+    /// </summary>
     public static string Run(string server, string home, params string[] inputs)
     {
         var start = new ProcessStartInfo("dotnet", Path.Combine(ApiServer.Output("001_LineUpMobileDroid"), "LineUpMobile.Droid.dll"))
