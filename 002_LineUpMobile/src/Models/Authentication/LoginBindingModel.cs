@@ -34,7 +34,7 @@ namespace LineUpMobile.Models.Authentication
             {
                 sb.AppendLine("Password must be at least 6 characters long");
             }
-            if (!Email.Contains("@") || !Email.Contains("."))
+            if (!Email.Contains("@") || !Email.Contains(".") || Email.Length < 4)
             {
                 sb.AppendLine("Email provided is not valid");
             }

@@ -88,7 +88,7 @@ namespace LineUpMobile.Models.Authentication
             {
                 sb.AppendLine("Password and confirmation do not match");
             }
-            if (!Email.Contains("@") || !Email.Contains("."))
+            if (!Email.Contains("@") || !Email.Contains(".") || Email.Length < 4)
             {
                 sb.AppendLine("Email provided is not valid");
             }

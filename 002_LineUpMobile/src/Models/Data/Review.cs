@@ -88,9 +88,13 @@ namespace LineUpMobile.Models.Data
                 return sb.ToString();
             }
 
-            if (Title.Length < 1)
+            if (Title.Length < 3)
             {
-                sb.AppendLine("A title is required");
+                sb.AppendLine("A title of at least 3 characters is required");
+            }
+            if (Stars < 1)
+            {
+                sb.AppendLine("A star rating is required");
             }
 
             return sb.ToString();
