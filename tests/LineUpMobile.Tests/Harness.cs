@@ -68,7 +68,7 @@ public static class Phone
     /// </summary>
     public static string Run(string server, string home, params string[] inputs)
     {
-        var start = new ProcessStartInfo("dotnet", Path.Combine(ApiServer.Output("001_LineUpMobileDroid"), "LineUpMobile.Droid.dll"))
+        var start = new ProcessStartInfo("dotnet", Path.Combine(ApiServer.Output("LineUpMobile.Droid"), "LineUpMobile.Droid.dll"))
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
