@@ -43,7 +43,7 @@ namespace LineUpMobile {
                     return new NavigationPage(new MainMenuTabbedPage()) {
                         BackgroundColor = ColorManager.BackgroundColor,
                         BarTextColor = ColorManager.BarTextColor,
-                        BarBackgroundColor = Color.FromHex("#FFCE67")
+                        BarBackgroundColor = ColorManager.BarBackgroundColor
                     };
                 } else {
                     return new NavigationPage(new ErrorPage(StringResource.UnableToConnect)) {

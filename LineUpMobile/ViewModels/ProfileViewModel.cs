@@ -39,7 +39,7 @@ namespace LineUpMobile.ViewModels
         }
         async Task Login()
         {
-            LineUpMobile.Views.Login login = new LineUpMobile.Views.Login();
+            Login login = new Login();
             // Login and Register open as animated popups over the current main page rather than as
             // pushed pages.
             await Application.Current.MainPage.Navigation.PushPopupAsync(login, true);
@@ -47,7 +47,7 @@ namespace LineUpMobile.ViewModels
    
         async Task Register()
         {
-            Register register = new LineUpMobile.Views.Register();
+            Register register = new Register();
             await Application.Current.MainPage.Navigation.PushPopupAsync(register, true);
         }
 

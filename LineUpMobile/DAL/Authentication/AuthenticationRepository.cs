@@ -40,7 +40,7 @@ namespace LineUpMobile.DAL.Authentication
                     var content = await response.Content.ReadAsStringAsync();
                     // The success body becomes a Token carrying the access token plus profile
                     // fields.
-                    return JsonConvert.DeserializeObject<Token>(content); ;
+                    return JsonConvert.DeserializeObject<Token>(content);
                 }
                 else
                 {

@@ -28,7 +28,7 @@ namespace LineUpMobile.Models.Data
 
         public string StarCount
         {
-            get { return $"{this.Stars.ToString()} stars"; }
+            get { return $"{this.Stars} stars"; }
         }
         public string Posted
         {
